@@ -69,11 +69,14 @@ namespace BelroNo.ApplicationEnvironment
         private void Load()
         {
             this._loadedProperties.Clear();
-            // GetProperties returns public instance and static properties; an indexer here makes
-            // GetValue throw.
+            // GetProperties returns public instance and static properties; an indexer holds no
+            // single value, so it is passed over.
             foreach (PropertyInfo propertyInfo in _owner.GetType().GetProperties())
             {
-                this._loadedProperties.Add(propertyInfo.Name, propertyInfo.GetValue(_owner, null));
+                if (propertyInfo.GetIndexParameters().Length == 0)
+                {
+                    this._loadedProperties.Add(propertyInfo.Name, propertyInfo.GetValue(_owner, null));
+                }
             }
         }
     }

@@ -139,7 +139,7 @@ namespace BelroNo.ApplicationEnvironment
             {
                 this.Description += String.Format(trace + Path.GetFileName(configFileName));
                 IConfigurationBuilder builder = new ConfigurationBuilder()
-                                                        .AddJsonFile(configFileName);
+                                                        .AddJsonFile(Path.GetFullPath(configFileName));
                 IConfigurationRoot configurationRoot = builder.Build();
                 // Only top-level entries are visited. Nested JSON objects are not flattened into
                 // "a:b" keys.
