@@ -1,6 +1,5 @@
 using System;
 
-using BelroNo.ApplicationEnvironment;
 using BelroNo.Globals;
 
 namespace BelroNo.ApplicationEnvironment.Example
