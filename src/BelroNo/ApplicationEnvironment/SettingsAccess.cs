@@ -89,7 +89,7 @@ namespace BelroNo.ApplicationEnvironment
             // Settings aus der zum Projekt gehörigen app.Config einlesen:
             if (appSettings.Count > 0)
             {
-                this.Description += String.Format(trace + "app");
+                this.Description += trace + "app";
                 trace = "+";
                 foreach (string? key in appSettings.Keys)
                 {
@@ -115,11 +115,10 @@ namespace BelroNo.ApplicationEnvironment
                 }
                 if (File.Exists(configPath))
                 {
-                    this.Description += String.Format(trace + Path.GetFileName(configPath));
+                    this.Description += trace + Path.GetFileName(configPath);
                     trace = "+";
-                    XmlAccess? xmlAccess = new XmlAccess(configPath);
-                    Dictionary<string, string>? xmlSettings = xmlAccess?.Settings;
-                    if (xmlSettings?.Count > 0)
+                    Dictionary<string, string> xmlSettings = new XmlAccess(configPath).Settings;
+                    if (xmlSettings.Count > 0)
                     {
                         foreach (string key in xmlSettings.Keys)
                         {
@@ -137,13 +136,13 @@ namespace BelroNo.ApplicationEnvironment
             string configFileName = "appsettings.json";
             if (File.Exists(configFileName))
             {
-                this.Description += String.Format(trace + Path.GetFileName(configFileName));
+                this.Description += trace + Path.GetFileName(configFileName);
                 IConfigurationBuilder builder = new ConfigurationBuilder()
                                                         .AddJsonFile(Path.GetFullPath(configFileName));
                 IConfigurationRoot configurationRoot = builder.Build();
                 // Only top-level entries are visited. Nested JSON objects are not flattened into
                 // "a:b" keys.
-                System.Collections.Generic.IEnumerable<IConfigurationSection> sections = configurationRoot.GetChildren();
+                IEnumerable<IConfigurationSection> sections = configurationRoot.GetChildren();
                 foreach (IConfigurationSection grp in sections)
                 {
                     // An appSettings or [appname].config entry with the same key overrides the
