@@ -17,22 +17,22 @@ namespace BelroNo.ApplicationEnvironment
 
         public string GetStringValue(string key, string defaultValue)
         {
-            string myDefaultValue = defaultValue;
+            string result = defaultValue;
             if (_loadedProperties.ContainsKey(key) && _loadedProperties[key] != null)
             {
-                myDefaultValue = _loadedProperties[key]?.ToString();
+                result = _loadedProperties[key]?.ToString();
             }
-            return myDefaultValue;
+            return result;
         }
 
         public string[] GetStringValues(string key, string[] defaultValues)
         {
             // Null default lets a missing or null value be told apart; a found value becomes a
             // one-element array.
-            string? myDefaultValue = GetStringValue(key, null);
-            if (myDefaultValue is not null)
+            string? singleValue = GetStringValue(key, null);
+            if (singleValue is not null)
             {
-                return new string[] { myDefaultValue };
+                return new string[] { singleValue };
             }
             else
             {
